@@ -248,7 +248,7 @@ public class Rigidbody : Component
         velocity.Y -= 9.81f * dt;
         var own = gameObject.GetComponent<Collider>();
         N next = (N)transform.position + velocity * dt;
-        resting = Engine.All<Collider>().Any(c => c != own && c.Overlaps(next, own.Half));
+        resting = Physics.OverlapBox(next, own.Half).Any(c => c != own);
         if (!resting)
             transform.position = next;
         else
