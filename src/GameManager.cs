@@ -19,11 +19,11 @@ public class GameManager : MonoBehaviour
         // Spawns 100 characters when the scene starts.
         for(int i = 0; i < 100; i++)
         {
-            bool HasntFoundAPlace = false;
+            bool FoundAPlace = false;
             Vector3 SomePlace = new Vector3();
 
             // This loop has no attempt limit; it only ends once an empty spot is found.
-            while (HasntFoundAPlace == false)
+            while (FoundAPlace == false)
             {
                 // Each spot is retried until a 3-unit half-extent box there touches no collider,
                 // so characters never spawn overlapping the player, each other or scenery.
@@ -31,9 +31,9 @@ public class GameManager : MonoBehaviour
 
                 Collider[] hitColliders = Physics.OverlapBox(SomePlace, Vector3.one * 3.0f);
 
-                if (hitColliders.Length == 00)
+                if (hitColliders.Length == 0)
                 {
-                    HasntFoundAPlace = true;
+                    FoundAPlace = true;
                 }
             }
             GameObject NPCInstance= Instantiate(OriginalNPC, SomePlace, OriginalNPC.transform.rotation);
