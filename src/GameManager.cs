@@ -78,17 +78,17 @@ public class GameManager : MonoBehaviour
         else
         {
             txtWaves.text = "Waves: " + PlayerOBJ.GetComponent<MovePlayer>().Waved.ToString();
-            float SeeTime = (TimeToEnd - Time.timeSinceLevelLoad);
+            float TimeLeft = (TimeToEnd - Time.timeSinceLevelLoad);
             // Truncating and adding one rounds the remaining time up, so 59.2 seconds shows as
             // 1:00 and the display only reaches 0:00 once time is out.
-            int seeTime = (int)SeeTime + 1;
-            txtTimer.text = (seeTime / 60).ToString() + ":";
+            int SecondsLeft = (int)TimeLeft + 1;
+            txtTimer.text = (SecondsLeft / 60).ToString() + ":";
 
             // Pads the seconds to two digits, so 65 shows as 1:05.
-            if (seeTime % 60 < 10)
-                txtTimer.text += "0" + (seeTime % 60).ToString();
+            if (SecondsLeft % 60 < 10)
+                txtTimer.text += "0" + (SecondsLeft % 60).ToString();
             else
-                txtTimer.text += (seeTime % 60).ToString();
+                txtTimer.text += (SecondsLeft % 60).ToString();
         }
         
         
