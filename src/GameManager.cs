@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour
         else
         {
             txtWaves.text = "Waves: " + PlayerOBJ.GetComponent<MovePlayer>().Waved.ToString();
-            float TimeLeft = (TimeToEnd - Time.timeSinceLevelLoad);
+            float TimeLeft = TimeToEnd - Time.timeSinceLevelLoad;
             // Truncating and adding one rounds the remaining time up, so 59.2 seconds shows as
             // 1:00 and the display only reaches 0:00 once time is out.
             int SecondsLeft = (int)TimeLeft + 1;

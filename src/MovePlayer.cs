@@ -23,10 +23,9 @@ public class MovePlayer : MonoBehaviour
         transform.Translate(Vector3.forward * Input.GetAxis("Vertical") * 0.125f);
         transform.Rotate(Vector3.up * Input.GetAxis("Horizontal") * 2.5f);
 
-        float Wave = 0;
         NewRot = OriginalRotation;
 
-        Wave = Input.GetAxis("Wave");
+        float Wave = Input.GetAxis("Wave");
 
         // Tilting only the z component of the rest quaternion swings the arm; a full "Wave" input
         // of 1 shifts z by -0.2.
