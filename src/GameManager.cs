@@ -71,9 +71,6 @@ public class GameManager : MonoBehaviour
             if(PlayerOBJ.GetComponent<MovePlayer>() != null)
                 Destroy(PlayerOBJ.GetComponent<MovePlayer>());
 
-            if (txtInstructions.enabled == false)
-                txtInstructions.enabled = true;
-
         }
         else
         {
